@@ -25,7 +25,7 @@ namespace Kogasa
         public object[][] menu = new object[6][];
         public int cursor = 0;
 
-        public Func<KeyboardState> GetKey = Keyboard.GetState;
+        public Func<KeyboardState> keyboard = Keyboard.GetState;
         KeyboardState key, oldKey;
 
         public Charactor kogasa = new Charactor();
@@ -198,7 +198,7 @@ namespace Kogasa
 
         protected override void Update(GameTime gameTime)
         {
-            key = GetKey();
+            key = keyboard();
 
             if (scene == Scene.Game && !pause)
                 Play(gameTime);
