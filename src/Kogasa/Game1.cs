@@ -169,10 +169,11 @@ namespace Kogasa
                 kogasa.Move(gameTime, Direction.Right, winSize, charSize);
 
             ball.Update(gameTime);
+            Vector2 maxSpeed = new Vector2(450, 450) * Level();
 
             for (int i = fuda.Count - 1; i >= 0; i--)
             {
-                ball.B_Ref(ballSize, fuda[i], fudaSize, new Vector2(450, 450) * Level());
+                ball.B_Ref(ballSize, fuda[i], fudaSize, maxSpeed);
 
                 if (fuda[i].life <= 0)
                 {
