@@ -58,9 +58,7 @@ namespace Kogasa
         public int B_Ref(Vector2 ballSize,Block block, Vector2 blockSize,Vector2 maxSpeed)
         {
             int ret = 0;
-            Vector2 pos = speed;
-            bool a = true;
-            ret = 0;
+            bool searching = true;
 
             if (afterPos.X + ballSize.X >= block.position.X && afterPos.X <= block.position.X + blockSize.X){
                 if (afterPos.Y <= block.position.Y + blockSize.Y && afterPos.Y + ballSize.Y >= block.position.Y)
@@ -73,34 +71,34 @@ namespace Kogasa
             {
                 block.life--;
 
-                for (int i = 0; a ; i++)
+                for (int i = 0; searching ; i++)
                 {
                     if (afterPos.X <= block.position.X - ballSize.X + i)
                     {
                         X_Ref();
                         afterPos.X = block.position.X - ballSize.X - 3;
-                        a = false;
+                        searching = false;
                     }
 
                     else if (block.position.X + blockSize.X - i <= position.X)
                     {
                         X_Ref();
                         afterPos.X = block.position.X + blockSize.X + i;
-                        a = false;
+                        searching = false;
                     }
 
                     if (afterPos.Y <= block.position.Y - ballSize.Y + i)
                     {
                         Y_Ref();
                         afterPos.Y = block.position.Y - ballSize.Y - 3;
-                        a = false;
+                        searching = false;
                     }
 
                     else if (block.position.Y + blockSize.Y - i < position.Y)
                     {
                         Y_Ref();
                         afterPos.Y = block.position.Y + blockSize.Y + 3;
-                        a = false;
+                        searching = false;
                     }
                     
                 }
