@@ -139,7 +139,7 @@ namespace Kogasa
             if (afterPos.Y <= UW)
             {
                 Y_Ref();
-                afterPos.Y = LW;
+                afterPos.Y = UW;
                 ret = 1;
             }
 
